@@ -1,0 +1,41 @@
+using System.Collections;
+using UnityEngine;
+
+public class Lobber : MonoBehaviour
+{
+    public bool canAttack;
+
+    public float shootInterval;
+    public float AttackTimer;
+
+    void Shoot()
+    {
+        transform.GetChild(0).GetComponent<LobberSeedShooter>().Shoot();
+        // Each call starts another repeating coroutine, so repeated shots stack attack loops.
+        StartCoroutine(AttackCourtine());
+    }
+
+    IEnumerator AttackCourtine()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(shootInterval);
+
+            if (canAttack)
+            {
+                GetComponent<Animator>().Play("lobber_attack");
+            }
+        }
+    }
+
+    public void Attack()
+    {
+        // Attacks at most once per 10 seconds; zero means no attack has happened yet.
+        if (Time.time - AttackTimer > 10   || AttackTimer == 0)
+        {
+            AttackTimer = Time.time;
+
+            GetComponent<Animator>().Play("lobber_attack");
+        }
+    }
+}
