@@ -47,11 +47,11 @@ public static class Scenes
 
     static Text Label(GameObject go, string text) => Add<Text>(go, t => t.text = text);
 
-    /// <summary>A trigger zone standing on the ground, low enough for the acorns' rays to see the player over it.</summary>
+    /// <summary>A trigger zone standing on the ground, too high to jump over; rays cast from inside it pass it by.</summary>
     static GameObject Zone(string name, GameObject parent, float x, float w = 1)
     {
-        var go = Make(name, parent, x, 0.6f);
-        Box(go, w, 1.2f, true);
+        var go = Make(name, parent, x, 4);
+        Box(go, w, 8, true);
         return go;
     }
 
