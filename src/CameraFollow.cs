@@ -36,6 +36,10 @@ public class CameraFollow : MonoBehaviour {
         if (transform.position.x >= 234.82f || PlayerControl.Instance.playerState == PlayerControl.PlayerState.die)
             return;
 
+        // After a revive the player followed is gone: follow the new one.
+        if (player == null)
+            player = GameObject.FindGameObjectWithTag("Player").transform;
+
         // Near the left edge, following stops until the player reaches the camera's x.
         if (transform.position.x <= -0.80f)
         {

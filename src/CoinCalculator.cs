@@ -18,8 +18,8 @@ public class CoinCalculator : MonoBehaviour {
 
     void LostScene()
     {
-        // With myTotal at 20, only the last branch runs and awards 2 coins.
-        float myTotal = 20f;
+        // The share of the track run, set when the game-over screen showed.
+        float myTotal = GameObject.Find("ProgressManager").GetComponent<ProgressManager>().pourcentage;
        
         if (myTotal >= 50f)
         {

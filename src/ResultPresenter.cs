@@ -68,8 +68,8 @@ public class ResultPresenter : MonoBehaviour {
     IEnumerator DisplayEnemies() {
         while (true) {
             yield return new WaitForSeconds(displayEnemiesSpeed);
-            // The counter shows 01 before the first check, so zero kills still displays 01.
-            enemies++;
+            // The counter stops at the kills, so zero kills displays 00.
+            if (enemies < ResultManager.enemiesKilled) enemies++;
 
             string enem = enemies < 10 ? "0" + enemies : enemies.ToString();
 

@@ -3,7 +3,7 @@ using GoogleMobileAds.Api;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The request, reward and show methods have empty bodies, so calling them has no effect.
+/// Requests the rewarded video at start; watching it to the end revives the player.
 /// </summary>
 public class RewardManager : MonoBehaviour {
 
@@ -11,20 +11,34 @@ public class RewardManager : MonoBehaviour {
     RewardBasedVideoAd rewardBasedVideo;
 	// Use this for initialization
 	void Start () {
-		
+		RequestRewardBasedVideo();
 	}
 
     private void RequestRewardBasedVideo()
     {
         string adUnitId = string.Empty;
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), adUnitId);
+    }
+
+    // The video ad is shared by every scene load, so a manager that goes stops listening to it.
+    void OnDestroy()
+    {
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
+        GameObject.Find("UI_Manager").GetComponent<UIManager>().GiveReward();
     }
 
     public void ShowRewardAd()
     {
+        if (rewardBasedVideo.IsLoaded())
+        {
+            rewardBasedVideo.Show();
+        }
     }
 
 
