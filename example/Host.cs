@@ -113,7 +113,7 @@ prefs                  the saved PlayerPrefs";
         if (rig != null) text.Append($" velocity {rig.velocity}");
         text.Append(go.activeInHierarchy ? " active" : " inactive");
         foreach (var s in Engine.ScriptsOf(go))
-            text.Append($"\n  {s.GetType().Name}: ").Append(string.Join(", ", s.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => $"{f.Name}={Value(f.GetValue(s))}")));
+            text.Append($"\n  {s.GetType().Name}: ").Append(FieldList(s));
         var label = go.GetComponent<Text>();
         if (label != null) text.Append($"\n  Text: \"{label.text}\"");
         return text.ToString();
@@ -125,6 +125,10 @@ prefs                  the saved PlayerPrefs";
         UnityEngine.Object o => o == null ? "null" : o.name,
         float f => f.ToString("0.##", CultureInfo.InvariantCulture),
         Array a => "[" + string.Join(" ", a.Cast<object>().Select(Value)) + "]",
+        _ when v.GetType().IsSerializable && v.GetType().IsClass && !(v is string) => "{" + FieldList(v) + "}",
         _ => v.ToString(),
     };
+
+    static string FieldList(object v) =>
+        string.Join(", ", v.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => $"{f.Name}={Value(f.GetValue(v))}"));
 }

@@ -25,7 +25,7 @@ public class RewardManager : MonoBehaviour {
     // The video ad is shared by every scene load, so a manager that goes stops listening to it.
     void OnDestroy()
     {
-        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)

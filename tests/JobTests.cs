@@ -321,19 +321,21 @@ public class JobTests
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
-    [Fact]
-    public void ResultsCountUpThenPayTheCoins()
+    [Theory]
+    [InlineData(42.3f, 12, "3/5", "00:43", "12", 80)]
+    [InlineData(61f, 0, "2/4", "01:01", "00", 50)]
+    public void ResultsCountUpThenPayTheCoins(float time, int kills, string health, string shownTime, string shownKills, int coins)
     {
         Start();
-        ResultManager.time = 42.3f;
-        ResultManager.enemiesKilled = 12;
-        ResultManager.health = "3/5";
+        ResultManager.time = time;
+        ResultManager.enemiesKilled = kills;
+        ResultManager.health = health;
         Run("scene 2", "wait 5");
-        Assert.Equal("00:43", Text("TimeText"));
-        Assert.Equal("12", Text("EnemiesText"));
-        Assert.Equal("3/5", Text("HealthText"));
-        Assert.Equal("80", Text("Coins"));
-        Assert.Equal(80, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(shownTime, Text("TimeText"));
+        Assert.Equal(shownKills, Text("EnemiesText"));
+        Assert.Equal(health, Text("HealthText"));
+        Assert.Equal(coins.ToString(), Text("Coins"));
+        Assert.Equal(coins, PlayerPrefs.GetInt("coins"));
     }
 
     [Fact]

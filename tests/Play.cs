@@ -2,6 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// The engine is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Drives the example's scenes as a player would: typed commands, plus moving the player along the track.</summary>
 static class Play
 {

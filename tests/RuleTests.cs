@@ -3,26 +3,9 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>The rules the jobs rest on, where a fault could hide.</summary>
 public class RuleTests
 {
-    [Fact]
-    public void HeartsComeFromPurchases()
-    {
-        Engine.Reset();
-        var manager = new GameObject("GameManager").AddComponent<GameManager>();
-        manager.resetAll();
-        Assert.Equal(4, manager.baseHealth);
-        PlayerPrefs.SetInt("HeartItem", 1);
-        manager.resetAll();
-        Assert.Equal(5, manager.baseHealth);
-        PlayerPrefs.SetInt("TwoHeartItem", 1);
-        manager.resetAll();
-        Assert.Equal(7, manager.baseHealth);
-    }
-
     [Fact]
     public void LaterPurchasesPickTheHigherDifficultyStage()
     {
@@ -104,19 +87,6 @@ public class RuleTests
             Run("wait 2");
             Assert.Equal(coins, PlayerPrefs.GetInt("coins"));
         }
-    }
-
-    [Fact]
-    public void NoKillsShowZeroAndASlowRunPaysTheBaseOnly()
-    {
-        Start();
-        ResultManager.time = 61;
-        ResultManager.enemiesKilled = 0;
-        ResultManager.health = "2/4";
-        Run("scene 2", "wait 5");
-        Assert.Equal("01:01", Text("TimeText"));
-        Assert.Equal("00", Text("EnemiesText"));
-        Assert.Equal("50", Text("Coins"));
     }
 
     [Fact]

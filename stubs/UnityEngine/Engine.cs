@@ -52,7 +52,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); routines.Clear(); doomed.Clear(); later.Clear(); loads.Clear();
             held.Clear(); down.Clear(); up.Clear(); Prefs.Clear();
             Physics2D.Clear(); CrossPlatformInputManager.Clear(); RewardBasedVideoAd.instance = null;
-            now = levelStart = 0; frame = 0; scene = pendingScene = -1; Time.timeScale = 1;
+            now = levelStart = 0; frame = 0; scene = pendingScene = -1; Time.timeScale = 1; PrefsFile = null;
         }
 
         public static void LoadPrefs(string file)
@@ -94,8 +94,8 @@ namespace UnityEngine
             RunInvokes();
             foreach (var r in routines.ToList())
                 if (!r.stopped && (r.wait != null ? r.wait.isDone : frame >= r.wakeFrame && now + Eps >= r.wakeAt)) Step(r);
-            foreach (var a in objects.ToList().Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<Animator>().ToList()))
-                a.Tick(Time.deltaTime);
+            foreach (var a in objects.ToList().SelectMany(o => o.components.OfType<Animator>()).ToList())
+                if (!a.IsGone && a.gameObject.activeInHierarchy) a.Tick(Time.deltaTime);
             foreach (var l in later.Where(l => l.frame <= frame).ToList())
             {
                 later.Remove(l);
@@ -179,7 +179,7 @@ namespace UnityEngine
                 if (child.gameObject.activeInHierarchy) Activate(child.gameObject);
         }
 
-        internal static void Deactivate(GameObject go)
+        internal static void StopInactiveRoutines()
         {
             foreach (var r in routines.Where(r => !r.owner.gameObject.activeInHierarchy).ToList()) StopRoutine(r);
         }

@@ -78,7 +78,7 @@ namespace UnityEngine
             active = value;
             Engine.Log(name + (value ? ": shown" : ": hidden"));
             if (!was && activeInHierarchy) Engine.Activate(this);
-            if (was && !activeInHierarchy) Engine.Deactivate(this);
+            if (was && !activeInHierarchy) Engine.StopInactiveRoutines();
         }
 
         internal void Attach(Component c)
