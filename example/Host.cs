@@ -125,7 +125,7 @@ prefs                  the saved PlayerPrefs";
         UnityEngine.Object o => o == null ? "null" : o.name,
         float f => f.ToString("0.##", CultureInfo.InvariantCulture),
         Array a => "[" + string.Join(" ", a.Cast<object>().Select(Value)) + "]",
-        _ when v.GetType().IsSerializable && v.GetType().IsClass && !(v is string) => "{" + FieldList(v) + "}",
+        _ when Attribute.IsDefined(v.GetType(), typeof(SerializableAttribute)) && v.GetType().IsClass && !(v is string) => "{" + FieldList(v) + "}",
         _ => v.ToString(),
     };
 
