@@ -209,8 +209,7 @@ public static class Scenes
         cam.transform.localPosition = new Vector3(0, 2.8f, -10);
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraFollow>();
-        var revive = Make("ReviveSpawnPoint", cam, -2, 3);
-        revive.transform.localPosition = new Vector3(-2, 0.2f, 10);
+        Make("ReviveSpawnPoint", cam, -2, 3);
 
         Add<ValuesTracker>(Make("ValuesTracker"));
         Add<DifficultyManager>(Make("DifficultyManager"), d => d.Difficulty_Stages = new[]

@@ -72,7 +72,6 @@ public class JobTests
         Engine.Frame();
         Assert.Null(Find("Shooting_FX"));
         Assert.True(ResultManager.enemiesKilled >= 1);
-        Assert.True(Count("enemy_death_fx(Clone)") >= 1 || ResultManager.enemiesKilled >= 1);
     }
 
     [Fact]

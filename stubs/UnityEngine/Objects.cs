@@ -77,7 +77,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             Engine.Log(name + (value ? ": shown" : ": hidden"));
-            if (!was && activeInHierarchy) Engine.Activate(this);
+            if (!was && activeInHierarchy && !Engine.building) Engine.Activate(this);
             if (was && !activeInHierarchy) Engine.StopInactiveRoutines();
         }
 
