@@ -93,11 +93,9 @@ prefs                  the saved PlayerPrefs";
         var buttons = Scenes.Buttons.Keys.Where(b => b != null && b.name == name).ToList();
         var button = buttons.FirstOrDefault(b => b.activeInHierarchy);
         if (button == null) return buttons.Count > 0 ? $"refused: {name} is not active" : $"no button {name} in this scene";
-        foreach (var (target, method, arg) in Scenes.Buttons[button])
+        foreach (var (target, method) in Scenes.Buttons[button])
         {
-            var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-            try { m.Invoke(target, arg == null ? null : new[] { arg }); }
+            try { target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null); }
             catch (TargetInvocationException e) { Console.Error.WriteLine($"error in {method}: {e.InnerException?.Message}"); }
         }
         Engine.Frame();

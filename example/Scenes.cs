@@ -10,9 +10,9 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    /// <summary>Each button's OnClick: the target (a script or an object), the method and its argument.</summary>
-    public static readonly Dictionary<GameObject, List<(object target, string method, object arg)>> Buttons =
-        new Dictionary<GameObject, List<(object, string, object)>>();
+    /// <summary>Each button's OnClick: the scripts' methods it calls, in order.</summary>
+    public static readonly Dictionary<GameObject, List<(MonoBehaviour target, string method)>> Buttons =
+        new Dictionary<GameObject, List<(MonoBehaviour, string)>>();
 
     public static void Register(bool mobile)
     {
@@ -55,10 +55,10 @@ public static class Scenes
         return go;
     }
 
-    static void Click(GameObject button, object target, string method, object arg = null)
+    static void Click(GameObject button, MonoBehaviour target, string method)
     {
-        if (!Buttons.TryGetValue(button, out var list)) Buttons[button] = list = new List<(object, string, object)>();
-        list.Add((target, method, arg));
+        if (!Buttons.TryGetValue(button, out var list)) Buttons[button] = list = new List<(MonoBehaviour, string)>();
+        list.Add((target, method));
     }
 
     /// <summary>An effect that plays once and removes itself.</summary>
