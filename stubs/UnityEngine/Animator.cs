@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Animator: clips with a length, looping or not, and events, given by the host
 // as the scene's assets; no rendering.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
