@@ -40,7 +40,9 @@ namespace UnityEngine
         class Invocation { public MonoBehaviour owner; public MethodInfo method; public double due; public float repeat; }
         class Routine { public MonoBehaviour owner; public IEnumerator body; public double wakeAt; public int wakeFrame; public AsyncOperation wait; public bool stopped; }
 
-        public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed);
+        /// <summary>Every object of the world, in creation order (a destroyed one leaves the list).</summary>
+        public static IEnumerable<GameObject> Objects => objects;
+        internal static IEnumerable<GameObject> Active => objects.Where(o => o.activeInHierarchy);
         public static IEnumerable<MonoBehaviour> ScriptsOf(GameObject go) => go.components.OfType<MonoBehaviour>();
         public static void Register(int buildIndex, Action builder) => builders[buildIndex] = builder;
         public static void Load(int buildIndex) => pendingScene = buildIndex;

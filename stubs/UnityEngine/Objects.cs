@@ -41,8 +41,7 @@ namespace UnityEngine
         }
 
         public static Object[] FindObjectsOfType(Type type) =>
-            Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy)
-                .SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray<Object>();
+            Engine.Active.SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray<Object>();
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             (T)(Object)Engine.Clone(original as GameObject, parent, null, null);
@@ -105,11 +104,10 @@ namespace UnityEngine
         public void SendMessage(string method) => Engine.Send(this, method, null);
         public void SendMessage(string method, object value) => Engine.Send(this, method, new[] { value });
 
-        static IEnumerable<GameObject> Live => Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy);
-        public static GameObject Find(string name) => Live.FirstOrDefault(o => o.name == name);
-        public static GameObject FindWithTag(string tag) => Live.FirstOrDefault(o => o.tag == tag);
+        public static GameObject Find(string name) => Engine.Active.FirstOrDefault(o => o.name == name);
+        public static GameObject FindWithTag(string tag) => Engine.Active.FirstOrDefault(o => o.tag == tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(o => o.tag == tag).ToArray();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Active.Where(o => o.tag == tag).ToArray();
     }
 
     public class Component : Object

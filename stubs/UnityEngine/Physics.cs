@@ -77,7 +77,7 @@ namespace UnityEngine
 
         internal static void Clear() { touching.Clear(); overlapping.Clear(); }
 
-        static List<Collider2D> Colliders() => Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy)
+        static List<Collider2D> Colliders() => Engine.Active
             .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static bool Overlap(Bounds a, Bounds b, out float ox, out float oy)
@@ -91,7 +91,7 @@ namespace UnityEngine
         {
             var colliders = Colliders();
             var body = colliders.ToDictionary(c => c, c => c.Body);
-            var bodies = Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList();
+            var bodies = Engine.Active.SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList();
             foreach (var b in bodies)
             {
                 if (b.bodyType == RigidbodyType2D.Dynamic) b.velocity += new Vector2(0, -9.81f) * b.gravityScale * dt;
@@ -205,7 +205,7 @@ namespace UnityEngine
         internal float nearClipPlane = 0.3f, farClipPlane = 1000f;
 
         /// <summary>The active camera tagged MainCamera.</summary>
-        public static Camera main => Engine.objects.Where(o => !o.destroyed && o.activeInHierarchy && o.tag == "MainCamera")
+        public static Camera main => Engine.Active.Where(o => o.tag == "MainCamera")
             .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
     }
 }
