@@ -429,8 +429,8 @@ public static class Scenes
         Make("CoinLabel", coins);
         Label(Make("Coins", coins), "0");
         foreach (var name in new[] { "ItemName", "ItemDescription", "ItemCost", "NeedMore" }) Label(Make(name, canvas), "");
-        Clips(Make("LeftHandle", canvas)).AddClip("openLeftHandle", 1, true).AddClip("closeLeftHandle", 1, false);
-        Clips(Make("RightHandle", canvas)).AddClip("openRightHandle", 1, true).AddClip("closeRightHandle", 1, false);
+        Clips(Make("LeftHandle", canvas)).AddClip("openLeftHandle", 1, true).AddClip("closeLeftHandle", 1, false).HoldWhile("closeLeftHandle", "allSold");
+        Clips(Make("RightHandle", canvas)).AddClip("openRightHandle", 1, true).AddClip("closeRightHandle", 1, false).HoldWhile("closeRightHandle", "allSold");
         var items = new (string name, string title, string description, int cost)[]
         {
             ("HeartItem", "Heart", "One more heart in the forest.", 100), ("TwoHeartItem", "Two hearts", "Two more hearts in the forest.", 250),

@@ -357,11 +357,19 @@ public class JobTests
         Assert.Null(Find("TwoHeartItem"));
         Assert.True(Find<ShopItem>("HeartItem").isPicked);
         Assert.True(Find<Animator>("LeftHandle").GetCurrentAnimatorStateInfo(0).IsName("closeLeftHandle"));
+        Run("wait 1");
+        Assert.True(Find<Animator>("LeftHandle").GetCurrentAnimatorStateInfo(0).IsName("openLeftHandle"));
 
         Run("scene 1", "wait 0.1");
         Assert.Equal(6, Player.health);
         Assert.True(GameManager.Instance.SpreadItem);
         Assert.Equal("stage 3", DifficultyManager.Instance.currentDifficulty.Name);
+
+        // The last two cards sold: the doors stay shut.
+        Run("button Coins", "scene 3", "wait 0.1", "click BuyItemBtn", "wait 0.5", "click BuyItemBtn", "wait 3");
+        Assert.Equal(1, PlayerPrefs.GetInt("AutoShootItem"));
+        Assert.True(Find<Animator>("LeftHandle").GetCurrentAnimatorStateInfo(0).IsName("closeLeftHandle"));
+        Assert.True(Find<Animator>("RightHandle").GetCurrentAnimatorStateInfo(0).IsName("closeRightHandle"));
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Animator: clips with a length, looping or not, and events, given by the host
-// as the scene's assets; no rendering.
+// as the scene's assets, a clip's end held while a bool parameter the host names for it is true; no rendering.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        class Clip { public string name; public float length; public bool loop; public (float time, string method)[] events; }
+        class Clip { public string name; public float length; public bool loop; public (float time, string method)[] events; public string holdWhile; }
         class State { public string name; public Clip clip; public float time; public int next; public bool held; }
 
         List<Clip> clips = new List<Clip>();
@@ -32,6 +32,13 @@ namespace UnityEngine
         public Animator AddClip(string name, float length, bool loop, params (float time, string method)[] events)
         {
             clips.Add(new Clip { name = name, length = length, loop = loop, events = events.OrderBy(e => e.time).ToArray() });
+            return this;
+        }
+
+        /// <summary>For the host: while the bool parameter is true, the clip, once ended, holds its state instead of going back to the default one.</summary>
+        public Animator HoldWhile(string clipName, string parameter)
+        {
+            clips.First(c => c.name == clipName).holdWhile = parameter;
             return this;
         }
 
@@ -59,7 +66,7 @@ namespace UnityEngine
             if (clips.Count > 0) Play(clips[0].name, 0, 0);
         }
 
-        /// <summary>Fires the events now due; a clip that doesn't loop goes back to the default state at its end.</summary>
+        /// <summary>Fires the events now due; a clip that doesn't loop goes back to the default state at its end, unless its hold parameter is true.</summary>
         internal void Tick(float dt)
         {
             foreach (var layer in layers.Keys.ToList())
@@ -75,6 +82,7 @@ namespace UnityEngine
                 if (IsGone) return;
                 if (layers.GetValueOrDefault(layer) != s || s.time < s.clip.length - 1e-5f) continue;
                 if (s.clip.loop) { s.time -= s.clip.length; s.next = 0; }
+                else if (s.clip.holdWhile != null && bools.GetValueOrDefault(s.clip.holdWhile)) continue;
                 else if (layer == 0 && clips[0] != s.clip) Play(clips[0].name, 0, 0);
                 else s.held = true;
             }
