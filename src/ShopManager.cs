@@ -37,9 +37,6 @@ public class ShopManager : MonoBehaviour {
                 GameObject soldCard = item.transform.parent.GetChild(1).gameObject;
                 soldCard.SetActive(true);
                 soldCard.transform.parent = GameObject.Find("Canvas").transform;
-                // Runs while the bought card is still marked picked, so the next card gets picked
-                // without it.
-                PickRandomItem();
                 // Must come after isSold is set, or the bought card would count as unsold.
                 CloseDoors();
 
@@ -50,6 +47,9 @@ public class ShopManager : MonoBehaviour {
                 PlayerPrefs.SetInt("coins", updatedCoins);
                 GameManager.Instance.PlayerCoins = updatedCoins;
                 GameObject.Find("Coins").GetComponent<Text>().text = updatedCoins.ToString();
+                // Runs once the coins are updated, so the next card's price is checked against what
+                // is left.
+                PickRandomItem();
 
                 // play coin update anim
                 GameObject.Find("CurrentPlayerCoins").GetComponent<Animator>().Play("coinUpdate");

@@ -365,8 +365,17 @@ public class JobTests
         Assert.True(GameManager.Instance.SpreadItem);
         Assert.Equal("stage 3", DifficultyManager.Instance.currentDifficulty.Name);
 
-        // The last two cards sold: the doors stay shut.
-        Run("button Coins", "scene 3", "wait 0.1", "click BuyItemBtn", "wait 0.5", "click BuyItemBtn", "wait 3");
+        // Too few coins left for the card picked next: no buy button.
+        PlayerPrefs.SetInt("coins", 200);
+        Run("scene 3", "wait 0.1", "click BuyItemBtn", "wait 0.5");
+        Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+        Assert.True(Find<ShopItem>("AutoShootItem").isPicked);
+        Assert.Null(Find("BuyItemBtn"));
+        Assert.True(Find<UnityEngine.UI.Text>("NeedMore").enabled);
+
+        // The last card sold: the doors stay shut.
+        PlayerPrefs.SetInt("coins", 350);
+        Run("scene 3", "wait 0.1", "click AutoShootItem", "click BuyItemBtn", "wait 3");
         Assert.Equal(1, PlayerPrefs.GetInt("AutoShootItem"));
         Assert.True(Find<Animator>("LeftHandle").GetCurrentAnimatorStateInfo(0).IsName("closeLeftHandle"));
         Assert.True(Find<Animator>("RightHandle").GetCurrentAnimatorStateInfo(0).IsName("closeRightHandle"));
