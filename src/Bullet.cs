@@ -34,7 +34,7 @@ public class Bullet : MonoBehaviour
 		}
 		// Looks ahead by distance along the flight direction to find a hit before the bullet
 		// passes through it.
-		RaycastHit2D hit = Physics2D.Raycast (transform.position, Vector2.right, distance);
+		RaycastHit2D hit = Physics2D.Raycast (transform.position, transform.right, distance);
 		if (hit.collider != null)
 		{
 			// Colliders named with None_Hit are ignored and the bullet keeps flying; only the

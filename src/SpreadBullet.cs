@@ -24,7 +24,7 @@ public class SpreadBullet : MonoBehaviour
 	void Update ()
 	{
 		transform.Translate (Vector2.right * speed);
-		RaycastHit2D hit = Physics2D.Raycast (transform.position, Vector2.right, distance);
+		RaycastHit2D hit = Physics2D.Raycast (transform.position, transform.right, distance);
 		if (hit.collider != null)
 		{
 			// Boss or Enemy colliders named GameObject are passed through; MF or Ground always

@@ -71,6 +71,11 @@ public class JobTests
         Engine.Frame();
         Assert.Null(Find("Shooting_FX"));
         Assert.True(ResultManager.enemiesKilled >= 1);
+
+        // Fired to the left, a bullet stops at the near side of the Chomper.
+        Reach(93);
+        Run("wait 0.5", "tap LeftArrow", "tap S", "wait 0.2");
+        Assert.Equal(90.5f, Find("bullet_hit_fx(Clone)").transform.position.x, 2);
     }
 
     [Fact]
@@ -82,6 +87,9 @@ public class JobTests
         Start(false, ("SpreadItem", 1));
         Run("button SpreadShoot");
         Assert.Equal(3, Count("SpreadBullet(Clone)"));
+        // The lower one, flying down, stops at the ground.
+        Run("wait 0.3");
+        Assert.Equal(2, Count("SpreadBullet(Clone)"));
         Run("wait 1");
         Assert.Equal(0, Count("SpreadBullet(Clone)"));
     }
