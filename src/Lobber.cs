@@ -8,11 +8,17 @@ public class Lobber : MonoBehaviour
     public float shootInterval;
     public float AttackTimer;
 
+    bool isAttackLooping;
+
     void Shoot()
     {
         transform.GetChild(0).GetComponent<LobberSeedShooter>().Shoot();
-        // Each call starts another repeating coroutine, so repeated shots stack attack loops.
-        StartCoroutine(AttackCourtine());
+        // The first shot starts the repeating attack loop; later shots leave that one loop running.
+        if (!isAttackLooping)
+        {
+            isAttackLooping = true;
+            StartCoroutine(AttackCourtine());
+        }
     }
 
     IEnumerator AttackCourtine()

@@ -229,6 +229,20 @@ public class JobTests
         Reach(186);
         Run("wait 2.1");
         Assert.True(Find("AcornMaker").transform.childCount >= 1);
+
+        // Back in range after the Lobber's cooldown, it throws once an interval, not once more for each earlier shot.
+        Start();
+        Player.GOD_MODE = true;
+        Reach(145);
+        Run("wait 0.5");
+        Teleport(135);
+        Run("wait 10");
+        Teleport(145);
+        var trace = new System.IO.StringWriter();
+        Engine.Trace = trace;
+        Run("wait 9");
+        Engine.Trace = null;
+        Assert.Equal(4, trace.ToString().Split('\n').Count(l => l.EndsWith("lobber_seed(Clone): spawned")));
     }
 
     [Fact]
