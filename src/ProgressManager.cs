@@ -42,8 +42,9 @@ public class ProgressManager : MonoBehaviour
         float x = ((2.36f * pourcentage) - 140f);
         Vector2 target = new Vector2(x, -32.5f);
 
-        // Once t reaches 1, Lerp returns the target exactly, so the cup stops moving.
-        if (cup.GetComponent<RectTransform>().anchoredPosition.x == target.x)
+        // Once t reaches 1, Lerp returns the target, give or take its rounding, which Vector2's ==
+        // allows; then the cup stops moving.
+        if (cup.GetComponent<RectTransform>().anchoredPosition == target)
             return;
         // TimeToReach shrinks every frame, so t grows faster each frame.
         TimeToReach = TimeToReach - 0.030f;
