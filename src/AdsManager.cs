@@ -25,11 +25,15 @@ public class AdsManager : MonoBehaviour
   
 
     /// <summary>
-    /// Each call creates a new InterstitialAd. The handlers are attached to it after LoadAd is
-    /// called.
+    /// Each call releases the earlier InterstitialAd and creates a new one. The handlers are
+    /// attached to it after LoadAd is called.
     /// </summary>
     public void RequestAd()
     {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
 
         interstitial = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().Build();

@@ -21,11 +21,11 @@ public class BlobRunner : MonoBehaviour
 
     void Update()
     {
-        if(Input.GetKey(KeyCode.A))
+        if(Input.GetKeyDown(KeyCode.A))
         {
             Melt();
         }
-        if(Input.GetKey(KeyCode.B))
+        if(Input.GetKeyDown(KeyCode.B))
         {
             UnMelt();
         }

@@ -75,7 +75,7 @@ public class SoundManager : MonoBehaviour
             initialVolume = 0.255f;
         }
 
-        // Only the latest fade is stored, so overlapping fades stop the wrong coroutine.
+        // Only the latest fade is stored; each fade ends itself, so overlapping fades each run out.
         currentCourtine = Fade(track);
         StartCoroutine(currentCourtine);
     }
@@ -95,7 +95,7 @@ public class SoundManager : MonoBehaviour
                 track.volume = initialVolume;
                 track.pitch = 1;
 
-                StopCoroutine(currentCourtine);
+                yield break;
             }
 
         }

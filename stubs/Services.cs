@@ -52,11 +52,11 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    /// <summary>Loads on the next frame; Show raises OnAdOpening.</summary>
+    /// <summary>Loads on the next frame; Show raises OnAdOpening; Destroy releases it.</summary>
 #pragma warning disable CS0067 // OnAdFailedToLoad: the placeholder never fails
     public class InterstitialAd
     {
-        bool loaded;
+        bool loaded, destroyed;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
@@ -64,6 +64,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => Engine.Later(() =>
         {
+            if (destroyed) return;
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         });
@@ -74,6 +75,13 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Engine.Log("interstitial ad: shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Releases the ad: a load still pending does not finish, and it shows no more.</summary>
+        public void Destroy()
+        {
+            destroyed = true;
+            loaded = false;
         }
     }
 
