@@ -225,7 +225,7 @@ public static class Scenes
         Label(health, "HP. 4");
         health.AddComponent<HealthUI>();
         Label(Make("HealthUIShadow", health), "HP. 4");
-        if (mobile) { player.GetComponent<PlayerControl>().isMobileInput = true; Make("TouchInput").AddComponent<m>(); }
+        if (mobile) { player.GetComponent<PlayerControl>().isMobileInput = true; Make("MobileInput").AddComponent<MobileInput>(); }
         else Make("KeyBoardInput").AddComponent<KeyBoardInput>();
         Label(Make("debughere"), "");
         Add<Image>(Make("SpreadShootButton"), i => i.color = new Color32(120, 120, 120, 255));

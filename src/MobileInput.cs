@@ -4,7 +4,7 @@ using UnityStandardAssets.CrossPlatformInput;
 /// <summary>
 /// Unlike KeyBoardInput, this does not check isControlDisabled.
 /// </summary>
-public class m : MonoBehaviour
+public class MobileInput : MonoBehaviour
 {
 
     void Start()
