@@ -105,7 +105,7 @@ public class PlayerControl : MonoBehaviour
 
     public Animator _ani;
 
-    private int i = 1;
+    private int shotCount = 1;
 
     public bool isInFinishLine;
 
@@ -169,7 +169,7 @@ public class PlayerControl : MonoBehaviour
         this.isAutoShooting = false;
         SoundManager.Instance.MainMusic.Play();
         this.timeStart = Time.timeSinceLevelLoad;
-        if (base.gameObject.name != "revive_player")
+        if (gameObject.name != "revive_player")
         {
             GameManager.Instance.resetAll();
         }
@@ -207,7 +207,7 @@ public class PlayerControl : MonoBehaviour
             OnMoveRight();
             // At the finish line the player is forced to run right before the control lock check,
             // so it keeps running even with input disabled.
-            _rig.velocity = new Vector2((Mathf.Sign(base.transform.right.x)) * movementSpeed, _rig.velocity.y);
+            _rig.velocity = new Vector2(Mathf.Sign(transform.right.x) * movementSpeed, _rig.velocity.y);
         }
 
         if (this.isControlDisabled == true)
@@ -228,14 +228,14 @@ public class PlayerControl : MonoBehaviour
             {
                 if (isJumping && !isDashing)
                 {
-                    _rig.velocity = new Vector2((Mathf.Sign(base.transform.right.x)) * inAirMovementSpeed, _rig.velocity.y);
+                    _rig.velocity = new Vector2(Mathf.Sign(transform.right.x) * inAirMovementSpeed, _rig.velocity.y);
                 }
                 else if (isDashing)
                 {
                 }
                 else
                 {
-                    _rig.velocity = new Vector2((Mathf.Sign(base.transform.right.x)) * movementSpeed, _rig.velocity.y);
+                    _rig.velocity = new Vector2(Mathf.Sign(transform.right.x) * movementSpeed, _rig.velocity.y);
                 }
             }
         }
@@ -387,7 +387,7 @@ public class PlayerControl : MonoBehaviour
         {
             // Movement starts only once the player is to the right of the last ground contact
             // point.
-            if (PosGround < base.transform.position.x) 
+            if (PosGround < transform.position.x) 
             {
                 isMove = true;
             }
@@ -398,8 +398,8 @@ public class PlayerControl : MonoBehaviour
         if(playerState == PlayerState.idle) { playerState = PlayerState.run; }
         if ((playerState == PlayerState.run || playerState == PlayerState.shoot_run || playerState == PlayerState.outHit))
         {
-            base.transform.eulerAngles = new Vector2(0f, 180f);
-            base.transform.GetChild(0).transform.eulerAngles = new Vector2(0f, 180f); //Get the child (sprite) to rotate player correctly
+            transform.eulerAngles = new Vector2(0f, 180f);
+            transform.GetChild(0).transform.eulerAngles = new Vector2(0f, 180f); //Get the child (sprite) to rotate player correctly
 
             // While airborne or recovering from a hit, only the facing changes and the animation
             // is left as it is.
@@ -427,7 +427,7 @@ public class PlayerControl : MonoBehaviour
 
         if (!isMove)
         {
-            if (PosGround < base.transform.position.x)
+            if (PosGround < transform.position.x)
             {
                 isMove = true;
             }
@@ -436,8 +436,8 @@ public class PlayerControl : MonoBehaviour
         if (playerState == PlayerState.idle) { playerState = PlayerState.run; }
         if ((playerState == PlayerState.run || playerState == PlayerState.shoot_run || playerState == PlayerState.outHit))
         {
-            base.transform.eulerAngles = new Vector2(0f, 0f);
-            base.transform.GetChild(0).transform.eulerAngles = new Vector2(0f, 0f);//Get the child (sprite) to rotate player correctly
+            transform.eulerAngles = new Vector2(0f, 0f);
+            transform.GetChild(0).transform.eulerAngles = new Vector2(0f, 0f);//Get the child (sprite) to rotate player correctly
             if (isJumping || playerState == PlayerState.outHit || isHit == true)
             {
                 return;
@@ -579,7 +579,7 @@ public class PlayerControl : MonoBehaviour
         // The state is set before Destroy so that any further Die call in this frame returns at
         // the guard.
         this.playerState = PlayerState.die;
-        Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 
     #endregion
@@ -615,7 +615,7 @@ public class PlayerControl : MonoBehaviour
         _rig.velocity = Vector2.zero;
         if (isBlocked) //if player has a block 
         {
-            _rig.velocity = new Vector2(0, 0);
+            _rig.velocity = Vector2.zero;
         }
         else
         {
@@ -803,17 +803,17 @@ public class PlayerControl : MonoBehaviour
                 SoundManager.Instance.peaShoot.Play();
                 nextFire = Time.time + fireRate;
                 GameObject ShootingBullet;
-                // Shots alternate 0.2 units above and below the hand; i starts at 1, so the first
-                // shot goes up.
-                if (i % 2 == 0)
+                // Shots alternate 0.2 units above and below the hand; shotCount starts at 1, so the
+                // first shot goes up.
+                if (shotCount % 2 == 0)
                 {
                     ShootingBullet = Instantiate(Bullet, currentShootingPoint.position + new Vector3(0, -0.2f, 0) , this.transform.rotation);
-                    i++;
+                    shotCount++;
                 }
                 else
                 {
                     ShootingBullet = Instantiate(Bullet, currentShootingPoint.position + new Vector3(0, 0.2f, 0), this.transform.rotation);
-                    i++;
+                    shotCount++;
                 }
                 ShootingBullet.transform.parent = null;
                 // Each pea bullet lives for one second.
@@ -888,7 +888,7 @@ public class PlayerControl : MonoBehaviour
 
         // Landing needs a normal of exactly straight up, or the rounded-normal exception above for
         // sloped or offset platforms.
-        if (col.contacts[0].normal == new Vector2(0, 1) || isOffsetPlatform)
+        if (col.contacts[0].normal == Vector2.up || isOffsetPlatform)
         {
             if (col.gameObject.tag == "Edge" || col.gameObject.tag == "Platform")
             {
@@ -946,8 +946,7 @@ public class PlayerControl : MonoBehaviour
         }
         // The speed is rounded to eight decimals through a string so the exact-match comparisons
         // below see a stable value.
-        var yCurVelocity = float.Parse(_rig.velocity.y.ToString("F8"));
-        var yVelocity = Mathf.Abs(yCurVelocity);
+        var yVelocity = Mathf.Abs(float.Parse(_rig.velocity.y.ToString("F8")));
         // The ranges here are empirical vertical speeds seen on leaving a surface; the last range
         // runs up to about 9.96 million, so any speed from about 0.964 upward already counts as
         // airborne.
