@@ -46,16 +46,16 @@ public class Acorn : MonoBehaviour
     void DropAcorn()
     {
         // The acorn shifts 0.4 toward its facing side before it drops.
-        var yDropPosition = 0.0f;
+        var xDropShift = 0.0f;
         if(this.transform.eulerAngles.y == 180.0f)
         {
-            yDropPosition = 0.4f;
+            xDropShift = 0.4f;
         }
         else
         {
-            yDropPosition = -0.4f;
+            xDropShift = -0.4f;
         }
-        transform.position = new Vector2(transform.position.x + yDropPosition, transform.position.y);
+        transform.position = new Vector2(transform.position.x + xDropShift, transform.position.y);
         isDroped = true;
         _rig.velocity = Vector2.zero;
         _rig.gravityScale = 1.5f;

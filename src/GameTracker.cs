@@ -46,6 +46,6 @@ public class GameTracker : MonoBehaviour
     public bool isMFinScene()
     {
         // True when at least one MF-tagged object exists.
-        return System.Convert.ToBoolean(GameObject.FindGameObjectsWithTag("MF").GetLength(0));
+        return GameObject.FindGameObjectsWithTag("MF").Length > 0;
     }
 }

@@ -61,14 +61,14 @@ public class UIManager : MonoBehaviour {
     }
 
     public void PauseTime() {
-        coroutine = WaitAndPrint(0.005f);
+        coroutine = RestoreTimeScale(0.005f);
         StartCoroutine(coroutine);
     }
 
     /// <summary>
     /// Every 0.005 s it sets timeScale back to 1 and never stops.
     /// </summary>
-    IEnumerator WaitAndPrint(float waitTime) {
+    IEnumerator RestoreTimeScale(float waitTime) {
         while (true) {
             yield return new WaitForSeconds(waitTime);
             Time.timeScale = 1;
